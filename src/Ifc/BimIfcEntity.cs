@@ -1,0 +1,256 @@
+using System;
+
+using Teigha;
+using Teigha.Core;
+using Teigha.Runtime;
+using Teigha.Geometry;
+using Teigha.DatabaseServices;
+
+using RenmeFen;
+
+using IfcIndexValue = System.UInt32;
+namespace Seltevel.Ifc
+{
+  /// <summary>
+  /// IfcVectorValue class
+  /// </summary>
+  ///
+  public sealed class IfcVectorValue : DisposableWrapper
+  {
+    /// <summary>
+    /// Runs only when this wrapper owns the native object; the value's own teardown must come
+    /// before its 8-byte block is freed, since the block holds it.
+    /// </summary>
+    protected sealed override unsafe void DeleteUnmanagedObject()
+    {
+      var impObj = GetImpObj();
+      if(impObj != null)
+      {
+        // Destroy the contained value first; freeing the block alone would leave whatever it owns
+        // behind.
+        RenmeFenRx.DestroyVectorValue(impObj);
+        RenmeFenRx.Delete((void*)impObj, 8);
+      }
+    }
+
+    protected IfcVectorValue(IntPtr unmanagedPointer, bool autoDelete)
+      : base(unmanagedPointer, autoDelete)
+    {
+    }
+    internal unsafe Ice.IfcApi.VectorValue* GetImpObj()
+    {
+      var ptr = UnmanagedObject;
+      return (Ice.IfcApi.VectorValue*)ptr.ToPointer();
+    }
+    /// <summary>
+    /// Used by native-facing code to wrap a pointer; autodelete decides whether disposing this
+    /// wrapper frees the native value.
+    /// </summary>
+    internal static IfcVectorValue CreateIfcVectorValue(IntPtr unmanagedPointer, bool autodelete)
+    {
+      return new IfcVectorValue(unmanagedPointer, autodelete);
+    }
+    /// <summary>
+    /// Returns false when the native side refuses the removal, so callers must check it rather than
+    /// assume the size dropped.
+    /// </summary>
+    public  unsafe bool Remove(IfcIndexValue index)
+    {
+      var impObj = GetImpObj();
+      bool ret = RenmeFenRx.RemoveVectorValueItem(impObj, index);
+      return ret;
+    }
+    public  unsafe void Clear()
+    {
+      var impObj = GetImpObj();
+      RenmeFenRx.ClearVectorValue(impObj);
+    }
+    /// <summary>
+    /// Count of items as an unsigned 32-bit index value, so an empty vector reports 0 and never a
+    /// negative number.
+    /// </summary>
+    public  unsafe IfcIndexValue Size
+    {
+      get {
+        var impObj = GetImpObj();
+        IfcIndexValue ret = RenmeFenRx.GetVectorValueSize(impObj);
+        return ret;
+      }
+    }
+    public  unsafe bool IsNull
+    {
+      get {
+        var impObj = GetImpObj();
+        bool ret = RenmeFenRx.IsVectorValueNull(impObj);
+        return ret;
+      }
+    }
+  };
+
+
+  /// <summary>
+  /// IfcSelectValue class
+  /// </summary>
+  ///
+  public sealed class IfcSelectValue : DisposableWrapper
+  {
+    /// <summary>
+    /// Same teardown order as the vector value: destroy the contents, then release the 8-byte
+    /// block.
+    /// </summary>
+    protected sealed override unsafe void DeleteUnmanagedObject()
+    {
+      var impObj = GetImpObj();
+      if(impObj != null)
+      {
+        RenmeFenRx.DestroySelectValue(impObj);
+        RenmeFenRx.Delete((void*)impObj, 8);
+      }
+    }
+
+    protected IfcSelectValue(IntPtr unmanagedPointer, bool autoDelete)
+      : base(unmanagedPointer, autoDelete)
+    {
+    }
+    internal unsafe Ice.IfcApi.SelectValue* GetImpObj()
+    {
+      var ptr = UnmanagedObject;
+      return (Ice.IfcApi.SelectValue*)ptr.ToPointer();
+    }
+    internal static IfcSelectValue CreateIfcSelectValue(IntPtr unmanagedPointer, bool autodelete)
+    {
+      return new IfcSelectValue(unmanagedPointer, autodelete);
+    }
+    public  unsafe bool IsNull
+    {
+      get {
+        var impObj = GetImpObj();
+        bool ret = RenmeFenRx.IsSelectValueNull(impObj);
+        return ret;
+      }
+    }
+    public  unsafe string Tag
+    {
+      get {
+        var impObj = GetImpObj();
+        // Copies the native character buffer into a managed string, so the result stays valid
+        // after this value is disposed.
+        string ret = new string(RenmeFenRx.GetSelectValueTag(impObj));
+        return ret;
+      }
+    }
+  };
+
+
+  /// <summary>
+  /// IFCExportReactor class
+  /// </summary>
+  public abstract class IFCExportReactor : DisposableWrapper
+  {
+    internal unsafe MgdBimIfcExportReactor* GetImpObj()
+    {
+      var ptr = UnmanagedObject;
+      return (MgdBimIfcExportReactor*)ptr.ToPointer();
+    }
+
+    public  unsafe bool AttachReactor()
+    {
+      var impObj = GetImpObj();
+      // The managed reactor pointer is passed as the base native reactor type expected by the
+      // attach call.
+      bool ret = RenmeFenRx.AttachExportReactor((BimIfcExportReactor*)impObj);
+      return ret;
+    }
+    public  unsafe bool DetachReactor()
+    {
+      var impObj = GetImpObj();
+      bool ret = RenmeFenRx.DetachExportReactor((BimIfcExportReactor*)impObj);
+      return ret;
+    }
+    public virtual void OnBeginIfcModelSetup()
+    {
+    }
+    public virtual void OnEndIfcModelSetup()
+    {
+    }
+    /// <summary>
+    /// Returning null leaves the entity to the default export; return an IfcEntity to supply one
+    /// instead.
+    /// </summary>
+    public virtual IfcEntity OnEntity(Entity entity)
+    {
+      return null;
+    }
+    public virtual void AdjustProjectData(IfcProjectData projectData)
+    {
+    }
+  };
+
+
+  /// <summary>
+  /// IFCImportReactor class
+  /// </summary>
+  public abstract class IFCImportReactor : DisposableWrapper
+  {
+    internal unsafe MgdBimIfcImportReactor* GetImpObj()
+    {
+      var ptr = UnmanagedObject;
+      return (MgdBimIfcImportReactor*)ptr.ToPointer();
+    }
+
+    public  unsafe bool AttachReactor()
+    {
+      var impObj = GetImpObj();
+      bool ret = RenmeFenRx.AttachImportReactor((BimIfcImportReactor*)impObj);
+      return ret;
+    }
+    public  unsafe bool DetachReactor()
+    {
+      var impObj = GetImpObj();
+      bool ret = RenmeFenRx.DetachImportReactor((BimIfcImportReactor*)impObj);
+      return ret;
+    }
+
+    /// <summary>
+    /// Any schema other than IFC4 or IFC2X3 is mapped to no schema; a null desc always gives false
+    /// without calling native code.
+    /// </summary>
+    public static unsafe bool IsFullySupported(IfcEntityDesc desc, IfcSchemaId schema)
+    {
+      Ice.EIfcSchemaId schema2 =
+        schema == IfcSchemaId.IFC4 ? Ice.EIfcSchemaId.IfcSchemaId_Ifc4 :
+      schema == IfcSchemaId.IFC2X3  ? Ice.EIfcSchemaId.IfcSchemaId_Ifc2x3 :
+      Ice.EIfcSchemaId.IfcNoSchema;
+
+      bool ret = desc != null ? RenmeFenRx.IsFullySupported(desc.GetImpObj(), schema2) : false;
+
+      return ret;
+    }
+    private bool m_ifc2x3Enabled = false;
+    public  bool Ifc2x3Enabled
+    {
+      get { return m_ifc2x3Enabled; }
+      set { m_ifc2x3Enabled = value; }
+    }
+    private bool m_ifc4Enabled = false;
+    public  bool Ifc4Enabled
+    {
+      get { return m_ifc4Enabled; }
+      set { m_ifc4Enabled = value; }
+    }
+
+    public virtual void OnStart(IfcEntity project)
+    {
+    }
+    public virtual void BeforeCompletion(bool success)
+    {
+    }
+    /// <summary>
+    /// The default returns false for every product.
+    /// </summary>
+    public virtual bool OnIfcProduct(IfcEntity product, bool isParent, IfcEntity parentProduct)
+    {
+      return false;
+    }
+  };
+}
