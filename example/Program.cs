@@ -1,0 +1,18 @@
+using System;
+using Seltevel.DirectModeling;
+using Seltevel.Licensing;
+
+namespace Seltevel.Example
+{
+  internal static class Program
+  {
+    private static void Main()
+    {
+      Console.WriteLine("Civil licensed: " + License.IsFeatureAvailable(LicensedFeature.Civil));
+
+      var audit = new AuditOptions();
+      audit.FixFlaws = true;
+      Console.WriteLine("Audit: level " + audit.Level + ", fix flaws " + audit.FixFlaws + ", sliver faces " + audit.TreatSliverFaces);
+    }
+  }
+}

@@ -1,0 +1,8 @@
+namespace Seltevel.DirectModeling
+{
+  public enum AuditValidationLevel
+  {
+    Low,
+    Medium
+  }
+}
