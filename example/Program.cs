@@ -1,4 +1,5 @@
 using System;
+using Seltevel.Civil;
 using Seltevel.DirectModeling;
 using Seltevel.Licensing;
 
@@ -13,6 +14,9 @@ namespace Seltevel.Example
       var audit = new AuditOptions();
       audit.FixFlaws = true;
       Console.WriteLine("Audit: level " + audit.Level + ", fix flaws " + audit.FixFlaws + ", sliver faces " + audit.TreatSliverFaces);
+
+      double angle = GradingRule.ConvertSlopeToRad(GradingFormat.Percent, 50);
+      Console.WriteLine("Slope 50% = " + angle + " rad = " + GradingRule.ConvertRadToSlope(GradingFormat.Degrees, angle) + " degrees");
     }
   }
 }

@@ -14,6 +14,16 @@ namespace Seltevel.Civil
       IntPtr ptr = UnmanagedObject;
       return (TinSurfaceConstraintImp*)ptr.ToPointer();
     }
+    internal TinSurfaceConstraint(IntPtr unmanagedPointer, bool autoDelete) : base(unmanagedPointer, autoDelete)
+    {
+    }
+    /// <summary>
+    /// Frees the clone this wrapper owns.
+    /// </summary>
+    protected override unsafe void DeleteUnmanagedObject()
+    {
+      CivApi.DeleteConstraint(GetImpObj());
+    }
 
     public TinConstraintType ConstraintType
     {

@@ -16,6 +16,13 @@ namespace Seltevel.Civil
     {
       return m_imp;
     }
+    /// <summary>
+    /// Keeps the native triangle as handed in.
+    /// </summary>
+    internal unsafe TinSurfaceTriangle(TinSurfaceStatic surface, TinSurfaceTriangleImp* imp) : base(surface)
+    {
+      m_imp = imp;
+    }
 
     /// <summary>
     /// Triangles from different surfaces compare as 0, so they are treated as equal; a null

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using Teigha.Runtime;
 
@@ -74,6 +75,24 @@ namespace Seltevel.Civil
           return CivApi.IsPointValid(m_imp);
         }
         return false;
+      }
+    }
+
+    /// <summary>
+    /// The triangles around this vertex in the surface's order, each a new wrapper; throws
+    /// InvalidOperationException when the vertex is no longer valid.
+    /// </summary>
+    public unsafe IEnumerable<TinSurfaceTriangle> Triangles
+    {
+      get
+      {
+        if (!IsValid)
+          throw new System.InvalidOperationException();
+        int count = CivApi.GetPointTriangleCount(m_imp);
+        TinSurfaceTriangle[] triangles = new TinSurfaceTriangle[count];
+        for (int i = 0; i < count; i++)
+          triangles[i] = new TinSurfaceTriangle(Surface, CivApi.GetPointTriangle(m_imp, i));
+        return triangles;
       }
     }
 
