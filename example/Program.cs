@@ -1,5 +1,6 @@
 using System;
 using Seltevel.DirectModeling;
+using Seltevel.Ifc;
 using Seltevel.Licensing;
 
 namespace Seltevel.Example
@@ -13,6 +14,9 @@ namespace Seltevel.Example
       var audit = new AuditOptions();
       audit.FixFlaws = true;
       Console.WriteLine("Audit: level " + audit.Level + ", fix flaws " + audit.FixFlaws + ", sliver faces " + audit.TreatSliverFaces);
+
+      using (var guid = IfcGuid.Create())
+        Console.WriteLine("New IFC GUID: " + guid.GetBase64() + " (" + guid.GetText() + ")");
     }
   }
 }

@@ -147,6 +147,23 @@ namespace Seltevel.Ifc
   /// </summary>
   public abstract class IFCExportReactor : DisposableWrapper
   {
+    /// <summary>
+    /// Makes the native reactor, which forwards the host's callbacks to this reactor's virtuals.
+    /// </summary>
+    protected unsafe IFCExportReactor()
+      : base(new IntPtr(RenmeFenRx.New(8)), true)
+    {
+      NativeHeap.SetState(GetImpObj(), new MgdBimIfcExportReactorImp(this));
+    }
+    /// <summary>
+    /// The native reactor is detached before it is freed.
+    /// </summary>
+    protected sealed override unsafe void DeleteUnmanagedObject()
+    {
+      var impObj = GetImpObj();
+      RenmeFenRx.DetachExportReactor((BimIfcExportReactor*)impObj);
+      RenmeFenRx.Delete((void*)impObj, 8);
+    }
     internal unsafe MgdBimIfcExportReactor* GetImpObj()
     {
       var ptr = UnmanagedObject;
@@ -192,6 +209,20 @@ namespace Seltevel.Ifc
   /// </summary>
   public abstract class IFCImportReactor : DisposableWrapper
   {
+    /// <summary>
+    /// Makes the native reactor, which forwards the host's callbacks to this reactor's virtuals.
+    /// </summary>
+    protected unsafe IFCImportReactor()
+      : base(new IntPtr(RenmeFenRx.New(8)), true)
+    {
+      NativeHeap.SetState(GetImpObj(), new MgdBimIfcImportReactorImp(this));
+    }
+    protected sealed override unsafe void DeleteUnmanagedObject()
+    {
+      var impObj = GetImpObj();
+      RenmeFenRx.DetachImportReactor((BimIfcImportReactor*)impObj);
+      RenmeFenRx.Delete((void*)impObj, 8);
+    }
     internal unsafe MgdBimIfcImportReactor* GetImpObj()
     {
       var ptr = UnmanagedObject;

@@ -33,6 +33,18 @@ namespace Seltevel.Ifc
      global::System.IntPtr __unmanagedPtr = this.UnmanagedObject;
      return (global::Ice.IfcApi.Header*)__unmanagedPtr.ToPointer();
     }
+    private IfcHeader(System.IntPtr unmanagedPointer, bool autoDelete)
+      : base(unmanagedPointer, autoDelete)
+    {
+    }
+    /// <summary>
+    /// autoDelete decides whether disposing this wrapper runs DeleteUnmanagedObject on the native
+    /// header.
+    /// </summary>
+    internal static IfcHeader CreateIfcHeader(System.IntPtr unmanagedPointer, bool autoDelete)
+    {
+      return new IfcHeader(unmanagedPointer, autoDelete);
+    }
     
     /// <summary>
     /// Every getter follows one pattern: allocate an 8-byte native string, let the read call fill

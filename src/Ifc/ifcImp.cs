@@ -1,4 +1,5 @@
 using Ice;
+using IfcApi = Ice.IfcApi;
 using System;
 
 namespace Seltevel.Ifc
@@ -27,6 +28,22 @@ namespace Seltevel.Ifc
         {
             var ptr = this.UnmanagedObject;
             return (IfcApi.VectorDesc*)ptr.ToPointer();
+        }
+
+        /// <summary>
+        /// Sets every descriptor field below once, to the native schema's descriptor of the same
+        /// name.
+        /// </summary>
+        static unsafe IfcVectorDesc()
+        {
+            foreach (var field in typeof(IfcVectorDesc).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                fixed (char* name = field.Name)
+                    field.SetValue(null, new IfcVectorDesc(RenmeFen.RenmeFenRx.GetVectorDesc(name)));
+        }
+
+        private unsafe IfcVectorDesc(IfcApi.VectorDesc* desc)
+            : base(new IntPtr(desc), false)
+        {
         }
 
         /// <summary>
@@ -215,6 +232,21 @@ namespace Seltevel.Ifc
         {
             var ptr = UnmanagedObject;
             return (IfcApi.SelectorDesc*)ptr.ToPointer();
+        }
+
+        /// <summary>
+        /// Sets every descriptor field below once, as IfcVectorDesc does.
+        /// </summary>
+        static unsafe IfcSelectorDesc()
+        {
+            foreach (var field in typeof(IfcSelectorDesc).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                fixed (char* name = field.Name)
+                    field.SetValue(null, new IfcSelectorDesc(RenmeFen.RenmeFenRx.GetSelectorDesc(name)));
+        }
+
+        private unsafe IfcSelectorDesc(IfcApi.SelectorDesc* desc)
+            : base(new IntPtr(desc), false)
+        {
         }
 
         /// <summary>
@@ -453,7 +485,7 @@ namespace Seltevel.Ifc
             }
             // Wraps the pointer that the native build call returned. This is not necessarily the
             // address of the raw allocation.
-            return CreateIfcGuid(new nint(apiResult), true);
+            return CreateIfcGuid(new IntPtr(apiResult), true);
         }
 
         /// <summary>
