@@ -1,6 +1,7 @@
 using System;
 using Seltevel.Civil;
 using Seltevel.DirectModeling;
+using Seltevel.Ifc;
 using Seltevel.Licensing;
 
 namespace Seltevel.Example
@@ -17,6 +18,9 @@ namespace Seltevel.Example
 
       double angle = GradingRule.ConvertSlopeToRad(GradingFormat.Percent, 50);
       Console.WriteLine("Slope 50% = " + angle + " rad = " + GradingRule.ConvertRadToSlope(GradingFormat.Degrees, angle) + " degrees");
+
+      using (var guid = IfcGuid.Create())
+        Console.WriteLine("New IFC GUID: " + guid.GetBase64() + " (" + guid.GetText() + ")");
     }
   }
 }
