@@ -1,6 +1,8 @@
 using System;
 using Seltevel.DirectModeling;
 using Seltevel.Licensing;
+using Seltevel.PlottingServices;
+using Teigha.Geometry;
 
 namespace Seltevel.Example
 {
@@ -13,6 +15,10 @@ namespace Seltevel.Example
       var audit = new AuditOptions();
       audit.FixFlaws = true;
       Console.WriteLine("Audit: level " + audit.Level + ", fix flaws " + audit.FixFlaws + ", sliver faces " + audit.TreatSliverFaces);
+
+      var media = new MediaBounds(new Point2d(210, 297), new Point2d(5, 5), new Point2d(205, 292));
+      var nearly = new MediaBounds(new Point2d(210, 297 + 1e-12), new Point2d(5, 5), new Point2d(205, 292));
+      Console.WriteLine("Media bounds " + media + " equal within tolerance: " + (media == nearly));
     }
   }
 }

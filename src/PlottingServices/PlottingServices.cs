@@ -299,8 +299,12 @@ public partial class PlotReactorManager {
 		this.pPlSRct = null;
 	}
 	unsafe private void IncrementHandlerCount() {
-		// Each call allocates and constructs a new 48-byte reactor and overwrites pPlSRct. Only
-		// the first one, when m_handler is 0, is registered with the reactor manager.
+		// Only the first handler, when m_handler is 0, allocates and constructs the 48-byte
+		// reactor and registers it with the reactor manager.
+		if (this.m_handler != 0) {
+			this.m_handler++;
+			return;
+		}
 		CPlReactorImpl* newPtr = (CPlReactorImpl*)Module1.@new(48uL);
 		bool flag = false;
 		CPlReactorImpl* value;
