@@ -3,6 +3,8 @@ using Seltevel.Civil;
 using Seltevel.DirectModeling;
 using Seltevel.Ifc;
 using Seltevel.Licensing;
+using Seltevel.PlottingServices;
+using Teigha.Geometry;
 
 namespace Seltevel.Example
 {
@@ -21,6 +23,10 @@ namespace Seltevel.Example
 
       using (var guid = IfcGuid.Create())
         Console.WriteLine("New IFC GUID: " + guid.GetBase64() + " (" + guid.GetText() + ")");
+
+      var media = new MediaBounds(new Point2d(210, 297), new Point2d(5, 5), new Point2d(205, 292));
+      var nearly = new MediaBounds(new Point2d(210, 297 + 1e-12), new Point2d(5, 5), new Point2d(205, 292));
+      Console.WriteLine("Media bounds " + media + " equal within tolerance: " + (media == nearly));
     }
   }
 }
