@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Reflection;
 
 
@@ -16,9 +17,9 @@ namespace Seltevel.Windows
 		/// </summary>
 		protected override void ClearItems()
 		{
+			Collection<T> items = new Collection<T>();
 			if (Items.Count > 0)
 			{
-				Collection<T> items = new Collection<T>();
 				foreach (T item in Items) // Save items.
 					items.Add(item);
 			}
@@ -26,6 +27,7 @@ namespace Seltevel.Windows
 			// list during another notification.
 			CheckReentrancy();
 			Items.Clear();
+			OnCollectionChanged(new RibbonNotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset, items));
 		}
 	}
 }

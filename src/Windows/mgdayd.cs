@@ -13,8 +13,10 @@ namespace Seltevel.Windows
         protected System.Windows.Input.ICommand m_commandHandler;
         protected object m_commandParam;
         private CommandHandlerDelegate m_commandHandlerDelegate;
-        private protected RibbonCommandItem(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete) : base(unmanagedPointer, autoDelete)
+        private protected unsafe RibbonCommandItem(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete) : base(unmanagedPointer, autoDelete)
         {
+            this.m_commandHandlerDelegate = ExecuteCommand;
+            acRibbonCommandItemSetCommandHandler(this.GetImpObj(), Marshal.GetFunctionPointerForDelegate(this.m_commandHandlerDelegate));
         }
         /// <summary>
         /// A command handler is not copied, so clones share the parameter but start without a
@@ -50,6 +52,10 @@ namespace Seltevel.Windows
             get
             {
                 return this.m_commandParam;
+            }
+            set
+            {
+                this.m_commandParam = value;
             }
         }
 

@@ -190,6 +190,11 @@ namespace Seltevel.Windows
             {
                 return this.m_imageSource?.Image;
             }
+            set
+            {
+                (this.m_imageSource ??= new RibbonImageSource()).Image = value;
+                this.NotifyPropertyChanged(ImagePropertyName);
+            }
         }
 
         public ImageSource LargeImage
@@ -197,6 +202,11 @@ namespace Seltevel.Windows
             get
             {
                 return this.m_imageSource?.LargeImage;
+            }
+            set
+            {
+                (this.m_imageSource ??= new RibbonImageSource()).LargeImage = value;
+                this.NotifyPropertyChanged(LargeImagePropertyName);
             }
         }
 

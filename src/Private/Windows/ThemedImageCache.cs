@@ -252,7 +252,7 @@ namespace Seltevel.Private.Windows
                     // suffix "dark" becomes "C:\\img\\open_dark.png". Without an extension the
                     // suffix is appended.
                     string path = string.Concat(localPath, "_", themeSuffix);
-                    if (str3 != null)
+                    if (!string.IsNullOrEmpty(str3))
                     {
                         // IndexOf finds the first occurrence of the extension text, which can lie
                         // earlier in the path than the real extension.
@@ -292,7 +292,7 @@ namespace Seltevel.Private.Windows
                 // located and restored in newValue.
                 string str7 = str4.Remove(str4.Length - 1);
                 string str8 = Path.GetExtension(str7);
-                if (str8 != null)
+                if (!string.IsNullOrEmpty(str8))
                 {
                     int index = str7.IndexOf(str8);
                     str7 = str7.Insert(index, "_" + themeSuffix);

@@ -1,0 +1,9 @@
+namespace Seltevel.Windows
+{
+    /// <summary>
+    /// A ribbon property named in a property-change event; no line names a member yet.
+    /// </summary>
+    public enum RibbonProperty
+    {
+    }
+}
