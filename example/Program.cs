@@ -4,6 +4,7 @@ using Seltevel.DirectModeling;
 using Seltevel.Ifc;
 using Seltevel.Licensing;
 using Seltevel.PlottingServices;
+using Seltevel.Windows;
 using Teigha.Geometry;
 
 namespace Seltevel.Example
@@ -27,6 +28,13 @@ namespace Seltevel.Example
       var media = new MediaBounds(new Point2d(210, 297), new Point2d(5, 5), new Point2d(205, 292));
       var nearly = new MediaBounds(new Point2d(210, 297 + 1e-12), new Point2d(5, 5), new Point2d(205, 292));
       Console.WriteLine("Media bounds " + media + " equal within tolerance: " + (media == nearly));
+
+      var source = new RibbonPanelSource();
+      var button = new RibbonButton();
+      button.Text = "Open";
+      button.ButtonStyle = RibbonButtonStyle.LargeWithoutText;
+      source.Items.Add(button);
+      Console.WriteLine("Ribbon: " + source.Items.Count + " button '" + button.Text + "', style " + button.ButtonStyle + ", shows text " + button.ShowText);
     }
   }
 }
