@@ -127,6 +127,7 @@ namespace Seltevel.Tests
       int ends = 0;
       EndPlotEventHandler endPlot = (s, e) => ends++;
       PageCancelledEventHandler pageCancelled = (s, e) => { };
+      manager.EndPlot -= endPlot;
       manager.EndPlot += endPlot;
       Assert.Equal(before + 1, reactors.Count);
       manager.PageCancelled += pageCancelled;

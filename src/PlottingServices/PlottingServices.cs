@@ -341,10 +341,13 @@ public partial class PlotReactorManager {
 			this.beginDocument = (BeginDocumentEventHandler)Delegate.Combine(this.beginDocument, value);
 		}
 		remove {
+			BeginDocumentEventHandler handler = this.beginDocument;
 			this.beginDocument = (BeginDocumentEventHandler)Delegate.Remove(this.beginDocument, value);
-			// Removal runs the decrement even when the delegate was never subscribed. Every remove
-			// must match an earlier add, or the shared count will drift.
-			this.DecrementHandlerCount();
+			// Only a removal that finds the delegate counts down, so a remove without an earlier
+			// add does not make the shared count drift.
+			if (this.beginDocument != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event BeginPageEventHandler BeginPage {
@@ -353,8 +356,11 @@ public partial class PlotReactorManager {
 			this.beginPage = (BeginPageEventHandler)Delegate.Combine(this.beginPage, value);
 		}
 		remove {
+			BeginPageEventHandler handler = this.beginPage;
 			this.beginPage = (BeginPageEventHandler)Delegate.Remove(this.beginPage, value);
-			this.DecrementHandlerCount();
+			if (this.beginPage != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event BeginPlotEventHandler BeginPlot {
@@ -363,8 +369,11 @@ public partial class PlotReactorManager {
 			this.beginPlot = (BeginPlotEventHandler)Delegate.Combine(this.beginPlot, value);
 		}
 		remove {
+			BeginPlotEventHandler handler = this.beginPlot;
 			this.beginPlot = (BeginPlotEventHandler)Delegate.Remove(this.beginPlot, value);
-			this.DecrementHandlerCount();
+			if (this.beginPlot != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event EndDocumentEventHandler EndDocument {
@@ -373,8 +382,11 @@ public partial class PlotReactorManager {
 			this.endDocument = (EndDocumentEventHandler)Delegate.Combine(this.endDocument, value);
 		}
 		remove {
+			EndDocumentEventHandler handler = this.endDocument;
 			this.endDocument = (EndDocumentEventHandler)Delegate.Remove(this.endDocument, value);
-			this.DecrementHandlerCount();
+			if (this.endDocument != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event EndPageEventHandler EndPage {
@@ -383,8 +395,11 @@ public partial class PlotReactorManager {
 			this.endPage = (EndPageEventHandler)Delegate.Combine(this.endPage, value);
 		}
 		remove {
+			EndPageEventHandler handler = this.endPage;
 			this.endPage = (EndPageEventHandler)Delegate.Remove(this.endPage, value);
-			this.DecrementHandlerCount();
+			if (this.endPage != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event EndPlotEventHandler EndPlot {
@@ -393,8 +408,11 @@ public partial class PlotReactorManager {
 			this.endPlot = (EndPlotEventHandler)Delegate.Combine(this.endPlot, value);
 		}
 		remove {
+			EndPlotEventHandler handler = this.endPlot;
 			this.endPlot = (EndPlotEventHandler)Delegate.Remove(this.endPlot, value);
-			this.DecrementHandlerCount();
+			if (this.endPlot != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event PageCancelledEventHandler PageCancelled {
@@ -403,8 +421,11 @@ public partial class PlotReactorManager {
 			this.pageCancelled = (PageCancelledEventHandler)Delegate.Combine(this.pageCancelled, value);
 		}
 		remove {
+			PageCancelledEventHandler handler = this.pageCancelled;
 			this.pageCancelled = (PageCancelledEventHandler)Delegate.Remove(this.pageCancelled, value);
-			this.DecrementHandlerCount();
+			if (this.pageCancelled != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	public event PlotCancelledEventHandler PlotCancelled {
@@ -413,8 +434,11 @@ public partial class PlotReactorManager {
 			this.plotCancelled = (PlotCancelledEventHandler)Delegate.Combine(this.plotCancelled, value);
 		}
 		remove {
+			PlotCancelledEventHandler handler = this.plotCancelled;
 			this.plotCancelled = (PlotCancelledEventHandler)Delegate.Remove(this.plotCancelled, value);
-			this.DecrementHandlerCount();
+			if (this.plotCancelled != handler) {
+				this.DecrementHandlerCount();
+			}
 		}
 	}
 	internal void OnBeginDocumentEvent(BeginDocumentEventArgs e) {
