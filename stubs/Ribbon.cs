@@ -23,7 +23,8 @@ internal static class AcRibbonUtils
     ButtonStyleSmallWithText,
     ButtonStyleSmallWithoutText,
     ButtonStyleLargeWithoutText,
-    ButtonStyleTextOnly
+    ButtonStyleTextOnly,
+    ButtonStyleImageOnly
   }
 
   internal enum RibbonProperty

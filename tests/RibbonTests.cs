@@ -38,7 +38,8 @@ namespace Seltevel.Tests
     [InlineData(RibbonButtonStyle.SmallWithText, true, true)]
     [InlineData(RibbonButtonStyle.SmallWithoutText, false, true)]
     [InlineData(RibbonButtonStyle.LargeWithoutText, false, true)]
-    [InlineData(RibbonButtonStyle.ImageOnly, true, false)]
+    [InlineData(RibbonButtonStyle.ImageOnly, false, true)]
+    [InlineData(RibbonButtonStyle.TextOnly, true, false)]
     public void ButtonStyleIsKeptAndGivesShowTextAndShowImage(RibbonButtonStyle style, bool showText, bool showImage)
     {
       var button = new RibbonButton();
@@ -59,7 +60,7 @@ namespace Seltevel.Tests
       button.ShowImage = true;
       button.ShowImage = false;
       button.ShowText = false;
-      Assert.Equal(RibbonButtonStyle.ImageOnly, button.ButtonStyle);
+      Assert.Equal(RibbonButtonStyle.TextOnly, button.ButtonStyle);
       button.ShowImage = true;
       Assert.Equal(RibbonButtonStyle.SmallWithText, button.ButtonStyle);
       Assert.Equal(new[] { "ShowText", "ShowImage", "ShowImage" }, changed);
@@ -99,6 +100,8 @@ namespace Seltevel.Tests
 
       Assert.Same(second, combo.Current);
       Assert.Equal(new[] { "opened", "current", "closed" }, events);
+      combo.Items.Clear();
+      Assert.Empty(RibbonHost.Item(combo.UnmanagedObject.ToPointer()).Items);
     }
 
     [Fact]
@@ -158,6 +161,10 @@ namespace Seltevel.Tests
       Assert.Same(inner, tab.FindItem("INNER", true));
       source.Items.Remove(open);
       Assert.Null(tab.FindItem("OPEN"));
+      list.Items.Clear();
+      Assert.Null(tab.FindItem("INNER", true));
+      source.Items.Clear();
+      Assert.Null(tab.FindItem("LIST"));
     }
 
     [Fact]
@@ -223,6 +230,8 @@ namespace Seltevel.Tests
       Assert.Equal(Path.Combine(dir, "open_dark.png"), ThemedCache.Themed(Path.Combine(dir, "open.png")).OriginalString);
       Assert.Equal(Path.Combine(dir, "open_dark"), ThemedCache.Themed(Path.Combine(dir, "open")).OriginalString);
       Assert.Null(ThemedCache.Themed(Path.Combine(dir, "save.png")));
+      string relative = Path.GetRelativePath(Environment.CurrentDirectory, dir);
+      Assert.Equal(Path.Combine(relative, "open_dark.png"), ThemedCache.Themed(Path.Combine(relative, "open.png"), UriKind.Relative).OriginalString);
       Assert.Equal("res://" + dir + "/icons_dark.dll/PNG/OPEN", ThemedCache.Themed("res://" + dir + "/icons.dll/PNG/OPEN").OriginalString);
       Assert.Equal("res://" + dir + "/icons_dark/PNG/OPEN", ThemedCache.Themed("res://" + dir + "/icons/PNG/OPEN").OriginalString);
     }
@@ -233,9 +242,9 @@ namespace Seltevel.Tests
       {
       }
 
-      internal static Uri Themed(string uri)
+      internal static Uri Themed(string uri, UriKind kind = UriKind.Absolute)
       {
-        return new ThemedCache(new Uri(uri)).GetThemedUri("dark");
+        return new ThemedCache(new Uri(uri, kind)).GetThemedUri("dark");
       }
     }
 

@@ -1,7 +1,7 @@
 namespace Seltevel.Windows
 {
     /// <summary>
-    /// How a button shows its image and text; ImageOnly is kept natively as the text-only style.
+    /// How a button shows its image and text.
     /// </summary>
     public enum RibbonButtonStyle
     {
@@ -10,6 +10,7 @@ namespace Seltevel.Windows
         SmallWithText,
         SmallWithoutText,
         LargeWithoutText,
-        ImageOnly
+        ImageOnly,
+        TextOnly
     }
 }

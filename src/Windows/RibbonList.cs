@@ -67,6 +67,11 @@ namespace Seltevel.Windows
 						BaseImpl.ribliLs_RemoveItem(GetImpObj(), item.GetImpObj());
 					if (null != Items) { }
 					break;
+
+				case NotifyCollectionChangedAction.Reset:
+					foreach (RibbonItem item in ((RibbonNotifyCollectionChangedEventArgs)e).ResetItems)
+						BaseImpl.ribliLs_RemoveItem(GetImpObj(), item.GetImpObj());
+					break;
 			} 
 
 		}

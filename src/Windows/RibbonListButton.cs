@@ -47,6 +47,11 @@ namespace Seltevel.Windows
 						BaseImpl.ribliLsBut_RemoveItem(GetImpObj(), item.GetImpObj());
 					if (null != Items) { }
 					break;
+
+				case NotifyCollectionChangedAction.Reset:
+					foreach (RibbonItem item in ((RibbonNotifyCollectionChangedEventArgs)e).ResetItems)
+						BaseImpl.ribliLsBut_RemoveItem(GetImpObj(), item.GetImpObj());
+					break;
 			} 
 
 		}

@@ -12,8 +12,7 @@ namespace Seltevel.Windows
 	public class RibbonObservableCollection<T> : ObservableCollection<T>
 	{
 		/// <summary>
-		/// Clear raises one Reset instead of one removal per item, so handlers that mirror only Add
-		/// and Remove never see these items leave.
+		/// Clear raises one Reset that carries the cleared items, instead of one removal per item.
 		/// </summary>
 		protected override void ClearItems()
 		{

@@ -21,8 +21,7 @@ namespace Seltevel.Windows
 		#region constructeur/destructeur
 
 		/// <summary>
-		/// If ctor throws, the base is disposed so the native pointer is not left held by a broken
-		/// wrapper.
+		/// If ctor throws, the wrapper is disposed so that the native source is released.
 		/// </summary>
 		private protected RibbonPanelSource(IntPtr unmanagedPointer, bool autoDelete)
 			: base(unmanagedPointer, autoDelete)
@@ -36,7 +35,7 @@ namespace Seltevel.Windows
 			finally
 			{
 				if (needsCleanUp)
-					base.Dispose(true);
+					this.Dispose(true);
 			}
 		}
 		
@@ -91,6 +90,11 @@ namespace Seltevel.Windows
 						BaseImpl.ribsour_RemoveItem(GetImpObj(), item.GetImpObj());
 					   
 					if (null != Items) { }
+					break;
+
+				case NotifyCollectionChangedAction.Reset:
+					foreach (RibbonItem item in ((RibbonNotifyCollectionChangedEventArgs)e).ResetItems)
+						BaseImpl.ribsour_RemoveItem(GetImpObj(), item.GetImpObj());
 					break;
 			} 
 

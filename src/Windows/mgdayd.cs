@@ -150,9 +150,11 @@ namespace Seltevel.Windows
 
                     case AcRibbonUtils.RibbonButtonStyle.ButtonStyleLargeWithoutText:
                         return RibbonButtonStyle.LargeWithoutText;
+
+                    case AcRibbonUtils.RibbonButtonStyle.ButtonStyleTextOnly:
+                        return RibbonButtonStyle.TextOnly;
                 }
-                // Text-only and any unmapped native style both read back as ImageOnly, which does
-                // not match its name; setting ImageOnly stores text-only.
+                // The image-only style and any unmapped native style read back as ImageOnly.
                 return RibbonButtonStyle.ImageOnly;
             }
             set
@@ -192,10 +194,16 @@ namespace Seltevel.Windows
                         this.ShowImage = true;
                         break;
 
-                    default:
+                    case RibbonButtonStyle.TextOnly:
                         style = AcRibbonUtils.RibbonButtonStyle.ButtonStyleTextOnly;
-                        this.ShowText = false;
+                        this.ShowText = true;
                         this.ShowImage = false;
+                        break;
+
+                    default:
+                        style = AcRibbonUtils.RibbonButtonStyle.ButtonStyleImageOnly;
+                        this.ShowText = false;
+                        this.ShowImage = true;
                         break;
                 }
                 acRibbonItemSetButtonStyle((AcRibbonItem*)this.GetImpObj(), style);
@@ -223,7 +231,7 @@ namespace Seltevel.Windows
             {
                 if (!success)
                 {
-                    base.Dispose(true);
+                    this.Dispose(true);
                 }
             }
         }
@@ -260,8 +268,8 @@ namespace Seltevel.Windows
 
         private unsafe void OnCollectionChanged(object obj, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // Mirrors collection changes onto the native tab one panel at a time. Move, Replace
-            // and Reset are not forwarded to the native tab.
+            // Mirrors collection changes onto the native tab one panel at a time. Move and Replace
+            // are not forwarded to the native tab.
             switch (e.Action)
             {
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Add:
@@ -284,6 +292,14 @@ namespace Seltevel.Windows
                             TAcRibbonTabRemovePanel(pObj, pNativePanel);
                         }
                         RibbonPanelCollection panels2 = this.Panels;
+                        return;
+                    }
+                case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
+                    {
+                        foreach (RibbonPanel panel3 in ((RibbonNotifyCollectionChangedEventArgs)e).ResetItems)
+                        {
+                            TAcRibbonTabRemovePanel(this.GetImpObj(), panel3.GetImpObj());
+                        }
                         return;
                     }
                 default:

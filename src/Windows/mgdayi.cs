@@ -34,7 +34,7 @@ namespace Seltevel.Windows
             {
                 if (!success)
                 {
-                    base.Dispose(true);
+                    this.Dispose(true);
                 }
             }
         }

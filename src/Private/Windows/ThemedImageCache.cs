@@ -101,8 +101,10 @@ namespace Seltevel.Private.Windows
                     m_source = value;
                     // The URI is cleared first so it never points at a previous image. It is then
                     // recovered from the new source if possible, either through a type converter
-                    // or through a UriSource property such as the one BitmapImage has.
+                    // or through a UriSource property such as the one BitmapImage has. Themed
+                    // variants of the previous image are dropped.
                     m_uri = null;
+                    m_themedImages = null;
                     if (value != null)
                     {
                         TypeConverter targetTypeConverter;
@@ -164,9 +166,10 @@ namespace Seltevel.Private.Windows
                 if (this.m_uri != value)
                 {
                     this.m_uri = value;
-                    // Changing the URI drops the decoded image so that it is reloaded from the new
-                    // location on next access.
+                    // Changing the URI drops the decoded image and its themed variants so that they
+                    // are reloaded from the new location on next access.
                     this.m_source = null;
+                    this.m_themedImages = null;
                 }
             }
         }
@@ -214,10 +217,12 @@ namespace Seltevel.Private.Windows
 
         internal void MergeImage(ThemedImageCache source)
         {
-            // The URI is set before the image because setting ImageUri nulls the source, and the
-            // Image setter then re-derives the URI from the copied source.
+            // The URI is set before the image because setting ImageUri nulls the source. The Image
+            // setter clears the URI and can't always derive it from the copied source, so the
+            // source's URI is copied again.
             this.ImageUri = source.m_uri;
             this.Image = source.Image;
+            this.m_uri = source.m_uri;
         }
         internal void ResetImage()
         {
@@ -233,7 +238,7 @@ namespace Seltevel.Private.Windows
                 return null;
             }
             // Uri.Scheme throws for relative URIs. Those are treated as file paths, so "file" is
-            // the fallback.
+            // the fallback, and their original string is the path.
             string scheme = "file";
             try
             {
@@ -244,7 +249,7 @@ namespace Seltevel.Private.Windows
             }
             if (scheme == "file")
             {
-                string localPath = this.m_uri.LocalPath;
+                string localPath = this.m_uri.IsAbsoluteUri ? this.m_uri.LocalPath : this.m_uri.OriginalString;
                 if (localPath != null)
                 {
                     string str3 = Path.GetExtension(localPath);
@@ -254,9 +259,7 @@ namespace Seltevel.Private.Windows
                     string path = string.Concat(localPath, "_", themeSuffix);
                     if (!string.IsNullOrEmpty(str3))
                     {
-                        // IndexOf finds the first occurrence of the extension text, which can lie
-                        // earlier in the path than the real extension.
-                        int startIndex = localPath.IndexOf(str3);
+                        int startIndex = localPath.LastIndexOf(str3);
                         path = localPath.Insert(startIndex, "_" + themeSuffix);
                     }
                     // A null result means the caller falls back to the neutral image.
@@ -294,7 +297,7 @@ namespace Seltevel.Private.Windows
                 string str8 = Path.GetExtension(str7);
                 if (!string.IsNullOrEmpty(str8))
                 {
-                    int index = str7.IndexOf(str8);
+                    int index = str7.LastIndexOf(str8);
                     str7 = str7.Insert(index, "_" + themeSuffix);
                 }
                 else
@@ -303,9 +306,9 @@ namespace Seltevel.Private.Windows
                 }
                 string newValue = str7 + "/";
                 string originalString = this.m_uri.ToString();
-                // Replace changes every occurrence of that segment text in the URI string, not
-                // only the resource segment.
-                originalString = originalString.Replace(str4, newValue);
+                // The segment is matched together with the path before it, so that only the
+                // resource segment is replaced.
+                originalString = originalString.Replace(str5 + str4, str5 + newValue);
                 str5 = str5 + str7;
                 if (!File.Exists(str5))
                 {
@@ -333,6 +336,9 @@ namespace Seltevel.Private.Windows
             {
             }
             catch (NotSupportedException)
+            {
+            }
+            catch (FormatException)
             {
             }
             return null;
