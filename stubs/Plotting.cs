@@ -37,7 +37,7 @@ internal struct OdRxObject
 {
 }
 
-internal struct OpaqueRecord17
+internal struct AcPlDSDEntries
 {
 }
 
@@ -191,7 +191,7 @@ internal static unsafe partial class Module1
   internal static void spa(AcPlDSDData* to, AcPlDSDData* from) { NativeHeap.SetState(to, Data(from).Clone()); }
   internal static void soz(AcPlDSDData* to, AcPlDSDData* from) { NativeHeap.SetState(to, Data(from).Clone()); }
   internal static void sri(AcPlDSDData* data) { NativeHeap.Destroy(data); }
-  internal static void soy(AcPlDSDData* data, OpaqueRecord17* entries)
+  internal static void soy(AcPlDSDData* data, AcPlDSDEntries* entries)
   {
     spu(entries, 0, sps(entries) - 1);
     foreach (DsdEntryState entry in Data(data).Entries)
@@ -201,7 +201,7 @@ internal static unsafe partial class Module1
       Slots(entries).Add(new IntPtr(slot));
     }
   }
-  internal static void sox(AcPlDSDData* data, OpaqueRecord17* entries)
+  internal static void sox(AcPlDSDData* data, AcPlDSDEntries* entries)
   {
     Data(data).Entries = Slots(entries).ConvertAll(slot => Entry((AcPlDSDEntry*)slot.ToPointer()).Clone());
   }
@@ -245,31 +245,31 @@ internal static unsafe partial class Module1
   /// <summary>
   /// The entry array holds its entries in blocks of their own; it inserts and stores copies.
   /// </summary>
-  internal static OpaqueRecord17* snj(OpaqueRecord17* entries, int length, int growLength)
+  internal static AcPlDSDEntries* snj(AcPlDSDEntries* entries, int length, int growLength)
   {
     NativeHeap.SetState(entries, new List<IntPtr>(length));
     return entries;
   }
-  internal static int sps(OpaqueRecord17* entries) { return Slots(entries).Count; }
-  internal static AcPlDSDEntry* spr(OpaqueRecord17* entries, int index)
+  internal static int sps(AcPlDSDEntries* entries) { return Slots(entries).Count; }
+  internal static AcPlDSDEntry* spr(AcPlDSDEntries* entries, int index)
   {
     return (AcPlDSDEntry*)Slots(entries)[index].ToPointer();
   }
-  internal static void spp(OpaqueRecord17* entries, int index, AcPlDSDEntry* entry) { spm(spr(entries, index), entry); }
-  internal static void spq(OpaqueRecord17* entries, int index, AcPlDSDEntry* entry)
+  internal static void spp(AcPlDSDEntries* entries, int index, AcPlDSDEntry* entry) { spm(spr(entries, index), entry); }
+  internal static void spq(AcPlDSDEntries* entries, int index, AcPlDSDEntry* entry)
   {
     AcPlDSDEntry* slot = DSDEntry_new();
     spm(slot, entry);
     Slots(entries).Insert(index, new IntPtr(slot));
   }
-  internal static void spt(OpaqueRecord17* entries, int index) { spu(entries, index, index); }
-  internal static void spu(OpaqueRecord17* entries, int first, int last)
+  internal static void spt(AcPlDSDEntries* entries, int index) { spu(entries, index, index); }
+  internal static void spu(AcPlDSDEntries* entries, int first, int last)
   {
     for (int i = first; i <= last; i++)
       DSDEntry_delete(spr(entries, i));
     Slots(entries).RemoveRange(first, last - first + 1);
   }
-  internal static void spo(OpaqueRecord17* entries)
+  internal static void spo(AcPlDSDEntries* entries)
   {
     spu(entries, 0, sps(entries) - 1);
     NativeHeap.Destroy(entries);
@@ -279,7 +279,7 @@ internal static unsafe partial class Module1
   private static PlotPageInfoState Page(AcPlPlotPageInfo* page) { return NativeHeap.State<PlotPageInfoState>(page); }
   private static DsdDataState Data(AcPlDSDData* data) { return NativeHeap.State<DsdDataState>(data); }
   private static DsdEntryState Entry(AcPlDSDEntry* entry) { return NativeHeap.State<DsdEntryState>(entry); }
-  private static List<IntPtr> Slots(OpaqueRecord17* entries) { return NativeHeap.State<List<IntPtr>>(entries); }
+  private static List<IntPtr> Slots(AcPlDSDEntries* entries) { return NativeHeap.State<List<IntPtr>>(entries); }
 
   private static AcPlPlotReactorManager* s_reactorMgr;
 }

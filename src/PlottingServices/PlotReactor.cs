@@ -33,7 +33,7 @@ internal sealed unsafe class CPlReactorCalls : AcPlPlotReactorCalls {
 		this.m_manager.FireBeginPage(new BeginPageEventArgs(new PlotPageInfo(page), new PlotInfo(info), lastPage));
 	}
 	internal override void EndPage(AcPlPlotReactor.SheetCancelStatus status) {
-		this.m_manager.FIreEndPage(new EndPageEventArgs((SheetCancelStatus)status));
+		this.m_manager.FireEndPage(new EndPageEventArgs((SheetCancelStatus)status));
 	}
 	internal override void EndDocument(AcPlPlotReactor.PlotCancelStatus status) {
 		this.m_manager.FireEndDocument(new EndDocumentEventArgs((PlotCancelStatus)status));

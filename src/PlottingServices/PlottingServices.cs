@@ -15,30 +15,29 @@ public partial class PlotInfo : System.IDisposable {
 	}
 	unsafe public PlotInfo() {
 		// The native object is constructed into a 16-byte block from sni. If its constructor
-		// throws, flag stays false and the block is released through the unwind helper.
+		// throws, success stays false and the block is released through the unwind helper.
 		AcPlPlotInfo* newPtr = (AcPlPlotInfo*)Module1.sni(16uL);
-		bool flag = false;
+		bool success = false;
 		AcPlPlotInfo* value;
 		try {
 			if (newPtr != null) {
 				value = Module1.snh(newPtr);
-				flag = true;
+				success = true;
 			}
 			else {
 				value = null;
-				flag = true;
+				success = true;
 			}
 		}
 		finally {
-			if (!flag) {
-				Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.rjc), (void*)newPtr);
+			if (!success) {
+				Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.rjc), newPtr);
 			}
 		}
 		this.p_AcPlPlotInfo = value;
 	}
 	unsafe internal AcPlPlotInfo* GetImpObj() {
-		AcPlPlotInfo* result = this.p_AcPlPlotInfo;
-		return result;
+		return this.p_AcPlPlotInfo;
 	}
 	unsafe public PlotConfig DeviceOverride {
 		get {
@@ -55,32 +54,27 @@ public partial class PlotInfo : System.IDisposable {
 	public bool IsValidated {
 		[return: MarshalAs(UnmanagedType.U1)]
 		get {
-			bool result;
 			unsafe {
-				result = Module1.sql(this.p_AcPlPlotInfo);
+				return Module1.sql(this.p_AcPlPlotInfo);
 			}
-			return result;
 		}
 	}
 	public int MergeStatus {
 		get {
-			int result;
 			unsafe {
-				result = (int)Module1.sqh(this.p_AcPlPlotInfo);
+				return (int)Module1.sqh(this.p_AcPlPlotInfo);
 			}
-			return result;
 		}
 	}
 	unsafe public Teigha.DatabaseServices.PlotSettings OverrideSettings {
 		get {
-			IntPtr intPtr = new IntPtr((void*)Module1.sqg(this.p_AcPlPlotInfo));
-			IntPtr unmanagedPointer = intPtr;
+			IntPtr unmanagedPointer = new IntPtr(Module1.sqg(this.p_AcPlPlotInfo));
 			// The wrapper is created with autoDelete false. Disposing the returned PlotSettings
 			// does not delete the native settings held by the plot info.
 			return (Teigha.DatabaseServices.PlotSettings)Teigha.Runtime.DisposableWrapper.Create(typeof(Teigha.DatabaseServices.PlotSettings), unmanagedPointer, false);
 		}
 		set {
-			IntPtr unmanagedObject = ((Teigha.Runtime.DisposableWrapper)value).UnmanagedObject;
+			IntPtr unmanagedObject = value.UnmanagedObject;
 			// The value's unmanaged object is cast through rhh before it is handed over. A null
 			// value throws on the UnmanagedObject access before any native call.
 			AcDbPlotSettings* settings = (AcDbPlotSettings*)Module1.rhh((OdRxObject*)unmanagedObject.ToPointer(), true);
@@ -89,8 +83,7 @@ public partial class PlotInfo : System.IDisposable {
 	}
 	unsafe public Teigha.DatabaseServices.PlotSettings ValidatedSettings {
 		get {
-			IntPtr intPtr = new IntPtr((void*)Module1.sqe(this.p_AcPlPlotInfo));
-			IntPtr unmanagedPointer = intPtr;
+			IntPtr unmanagedPointer = new IntPtr(Module1.sqe(this.p_AcPlPlotInfo));
 			return (Teigha.DatabaseServices.PlotSettings)Teigha.Runtime.DisposableWrapper.Create(typeof(Teigha.DatabaseServices.PlotSettings), unmanagedPointer, false);
 		}
 	}
@@ -103,8 +96,8 @@ public partial class PlotInfo : System.IDisposable {
 	/// Native teardown runs only on explicit Dispose. A finalizer pass with false releases nothing
 	/// here.
 	/// </summary>
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
-		if (A_0) {
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+		if (disposing) {
 			this.xxs();
 		}
 	}
@@ -125,76 +118,65 @@ public partial class PlotPageInfo : System.IDisposable {
 		// This has the same allocate-then-construct pattern as PlotInfo, with a 16-byte block
 		// freed on constructor failure.
 		AcPlPlotPageInfo* newPtr = (AcPlPlotPageInfo*)Module1.sni(16uL);
-		bool flag = false;
+		bool success = false;
 		AcPlPlotPageInfo* value;
 		try {
 			if (newPtr != null) {
 				value = Module1.sng(newPtr);
-				flag = true;
+				success = true;
 			}
 			else {
 				value = null;
-				flag = true;
+				success = true;
 			}
 		}
 		finally {
-			if (!flag) {
-				Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.rjc), (void*)newPtr);
+			if (!success) {
+				Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.rjc), newPtr);
 			}
 		}
 		this.p_PltPagInfo = value;
 	}
 	unsafe internal AcPlPlotPageInfo* GetImpObj() {
-		AcPlPlotPageInfo* result = this.p_PltPagInfo;
-		return result;
+		return this.p_PltPagInfo;
 	}
 	public int EntityCount {
 		get {
-			int result;
 			unsafe {
-				result = Module1.srd(this.p_PltPagInfo);
+				return Module1.srd(this.p_PltPagInfo);
 			}
-			return result;
 		}
 	}
 	public int GradientCount {
 		get {
-			int result;
 			unsafe {
-				result = Module1.srb(this.p_PltPagInfo);
+				return Module1.srb(this.p_PltPagInfo);
 			}
-			return result;
 		}
 	}
 	public int OleObjectCount {
 		get {
-			int result;
 			unsafe {
-				result = Module1.sra(this.p_PltPagInfo);
+				return Module1.sra(this.p_PltPagInfo);
 			}
-			return result;
 		}
 	}
 	public int RasterCount {
 		get {
-			int result;
 			unsafe {
-				result = Module1.sqz(this.p_PltPagInfo);
+				return Module1.sqz(this.p_PltPagInfo);
 			}
-			return result;
 		}
 	}
 	public int ShavedViewportType {
 		get {
-			int result;
 			unsafe {
-				result = Module1.sqy(this.p_PltPagInfo);
+				return Module1.sqy(this.p_PltPagInfo);
 			}
-			return result;
 		}
 	}
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
-		if (A_0) {
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+		if (disposing) {
 			this.xxt();
 		}
 	}
@@ -215,13 +197,13 @@ public class PlotProgress : Teigha.Runtime.DisposableWrapper {
 	/// reads the base UnmanagedObject, so it does not see this pointer.
 	/// </summary>
 	unsafe internal PlotProgress(AcPlPlotProgress* p_PltPrgs) {
-		bool flag = false;
+		bool success = false;
 		try {
 			this.p_PltPrg = p_PltPrgs;
-			flag = true;
+			success = true;
 		}
 		finally {
-			if (!flag) {
+			if (!success) {
 				base.Dispose(true);
 			}
 		}
@@ -246,8 +228,7 @@ public class PlotProgress : Teigha.Runtime.DisposableWrapper {
 	}
 	unsafe virtual internal AcPlPlotProgress* GetImpObj() {
 		IntPtr unmanagedObject = base.UnmanagedObject;
-		AcPlPlotProgress* result = (AcPlPlotProgress*)unmanagedObject.ToPointer();
-		return result;
+		return (AcPlPlotProgress*)unmanagedObject.ToPointer();
 	}
 	/// <summary>
 	/// Left empty so the base class never deletes the object. Deletion happens only through
@@ -256,8 +237,8 @@ public class PlotProgress : Teigha.Runtime.DisposableWrapper {
 	protected override void DeleteUnmanagedObject() {
 	}
 	[HandleProcessCorruptedStateExceptions]
-	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
-		if (A_0) {
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+		if (disposing) {
 			try {
 				// The native progress object is deleted first. The finally block still runs base
 				// disposal if that delete throws.
@@ -306,20 +287,20 @@ public partial class PlotReactorManager {
 			return;
 		}
 		CPlReactorImpl* newPtr = (CPlReactorImpl*)Module1.@new(48uL);
-		bool flag = false;
+		bool success = false;
 		CPlReactorImpl* value;
 		try {
 			if (newPtr != null) {
 				value = Module1.pjw(newPtr, this);
-				flag = true;
+				success = true;
 			}
 			else {
 				value = null;
-				flag = true;
+				success = true;
 			}
 		}
 		finally {
-			if (!flag) {
+			if (!success) {
 				Module1.delete(newPtr, 48uL);
 			}
 		}
@@ -498,7 +479,7 @@ public partial class PlotReactorManager {
 	internal void FireEndDocument(EndDocumentEventArgs e) {
 		this.OnEndDocumentEvent(e);
 	}
-	internal void FIreEndPage(EndPageEventArgs e) {
+	internal void FireEndPage(EndPageEventArgs e) {
 		this.OnEndPageEvent(e);
 	}
 	internal void FireEndPlot(EndPlotEventArgs e) {
@@ -591,11 +572,11 @@ public class BeginPageEventArgs : EventArgs {
 
 namespace Seltevel.PlottingServices {
 public class BeginPlotEventArgs : EventArgs {
-	private BRX_PlotType m_lotType;
+	private BRX_PlotType m_plotType;
 	private PlotProgress m_hProgress;
 	public BeginPlotEventArgs(PlotProgress prg, BRX_PlotType plotType) {
 		this.m_hProgress = prg;
-		this.m_lotType = plotType;
+		this.m_plotType = plotType;
 	}
 	private BeginPlotEventArgs() {
 	}
@@ -606,7 +587,7 @@ public class BeginPlotEventArgs : EventArgs {
 	}
 	public BRX_PlotType BRX_PlotType {
 		get {
-			return this.m_lotType;
+			return this.m_plotType;
 		}
 	}
 }
@@ -673,30 +654,30 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	unsafe public DsdEntryCollection GetDsdEntryCollection() {
 		// The collection block is allocated here and filled by soy. The wrapper returned below
 		// owns it through autoDelete true, so the caller must dispose it.
-		OpaqueRecord17* ptr = (OpaqueRecord17*)Module1.@new(24uL);
-		bool flag = false;
-		OpaqueRecord17* entries;
+		AcPlDSDEntries* ptr = (AcPlDSDEntries*)Module1.@new(24uL);
+		bool success = false;
+		AcPlDSDEntries* entries;
 		try {
 			if (ptr != null) {
 				entries = Module1.snj(ptr, 0, 8);
-				flag = true;
+				success = true;
 			}
 			else {
 				entries = null;
-				flag = true;
+				success = true;
 			}
 		}
 		finally {
-			// flag stays false only if the native constructor threw. In that case the raw block is
-			// freed so the allocation does not leak.
-			if (!flag) {
+			// success stays false only if the native constructor threw. In that case the raw block
+			// is freed so the allocation does not leak.
+			if (!success) {
 				Module1.delete(ptr, 24uL);
 			}
 		}
 		// The native list gets its contents from this object. Later edits to the returned
 		// collection do not reach this object until SetDsdEntryCollection is called.
 		Module1.soy(this.GetImpObj(), entries);
-		IntPtr unmanagedPointer = new IntPtr((void*)entries);
+		IntPtr unmanagedPointer = new IntPtr(entries);
 		return new DsdEntryCollection(unmanagedPointer, true);
 	}
 	unsafe public void SetDsdEntryCollection(DsdEntryCollection entries) {
@@ -775,11 +756,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	public bool PlotStampOn {
 		[return: MarshalAs(UnmanagedType.U1)]
 		get {
-			bool result;
 			unsafe {
-				result = (Module1.sof(this.GetImpObj()) != false);
+				return Module1.sof(this.GetImpObj());
 			}
-			return result;
 		}
 		[param: MarshalAs(UnmanagedType.U1)]
 		set {
@@ -791,11 +770,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	public bool IsHomogeneous {
 		[return: MarshalAs(UnmanagedType.U1)]
 		get {
-			bool result;
 			unsafe {
-				result = (Module1.sod(this.GetImpObj()) != false);
+				return Module1.sod(this.GetImpObj());
 			}
-			return result;
 		}
 		[param: MarshalAs(UnmanagedType.U1)]
 		set {
@@ -807,11 +784,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	public bool IsSheetSet {
 		[return: MarshalAs(UnmanagedType.U1)]
 		get {
-			bool result;
 			unsafe {
-				result = (Module1.sob(this.GetImpObj()) != false);
+				return Module1.sob(this.GetImpObj());
 			}
-			return result;
 		}
 		[param: MarshalAs(UnmanagedType.U1)]
 		set {
@@ -822,11 +797,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	}
 	public int NoOfCopies {
 		get {
-			int result;
 			unsafe {
-				result = (int)Module1.snz(this.GetImpObj());
+				return (int)Module1.snz(this.GetImpObj());
 			}
-			return result;
 		}
 		set {
 			unsafe {
@@ -838,11 +811,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	}
 	public int MinorVersion {
 		get {
-			int result;
 			unsafe {
-				result = (int)Module1.snx(this.GetImpObj());
+				return (int)Module1.snx(this.GetImpObj());
 			}
-			return result;
 		}
 		set {
 			unsafe {
@@ -852,11 +823,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	}
 	public int MajorVersion {
 		get {
-			int result;
 			unsafe {
-				result = (int)Module1.snv(this.GetImpObj());
+				return (int)Module1.snv(this.GetImpObj());
 			}
-			return result;
 		}
 		set {
 			unsafe {
@@ -866,11 +835,9 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	}
 	public SheetType SheetType {
 		get {
-			SheetType result;
 			unsafe {
-				result = (SheetType)Module1.sns(this.GetImpObj());
+				return (SheetType)Module1.sns(this.GetImpObj());
 			}
-			return result;
 		}
 		set {
 			unsafe {
@@ -892,8 +859,7 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 	}
 	unsafe internal AcPlDSDData* GetImpObj() {
 		IntPtr unmanagedObject = base.UnmanagedObject;
-		AcPlDSDData* result = (AcPlDSDData*)unmanagedObject.ToPointer();
-		return result;
+		return (AcPlDSDData*)unmanagedObject.ToPointer();
 	}
 }
 }
@@ -905,11 +871,11 @@ public sealed partial class DsdData : Teigha.Runtime.DisposableWrapper {
 [NativeCppClass]
 internal struct AcPlDSDData {
 	private long storage;
-	unsafe public static void MarshalCopy(AcPlDSDData* A_0, AcPlDSDData* A_1) {
-		Module1.spa(A_0, A_1);
+	unsafe public static void MarshalCopy(AcPlDSDData* destination, AcPlDSDData* source) {
+		Module1.spa(destination, source);
 	}
-	unsafe public static void MarshalDestroy(AcPlDSDData* A_0) {
-		Module1.sri(A_0);
+	unsafe public static void MarshalDestroy(AcPlDSDData* data) {
+		Module1.sri(data);
 	}
 }
 namespace Seltevel.PlottingServices {
@@ -976,8 +942,7 @@ public sealed partial class DsdEntry : Teigha.Runtime.DisposableWrapper {
 	}
 	unsafe internal AcPlDSDEntry* GetImpObj() {
 		IntPtr unmanagedObject = base.UnmanagedObject;
-		AcPlDSDEntry* result = (AcPlDSDEntry*)unmanagedObject.ToPointer();
-		return result;
+		return (AcPlDSDEntry*)unmanagedObject.ToPointer();
 	}
 }
 }
@@ -992,7 +957,7 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 	/// <param name="value">The <see cref="T:Seltevel.PlottingServices.DsdEntry"></see> object to be added.</param>
 	unsafe public int Add(DsdEntry value) {
 		AcPlDSDEntry* newObj = value.GetImpObj();
-		OpaqueRecord17* ptr = this.GetImpObj();
+		AcPlDSDEntries* ptr = this.GetImpObj();
 		Module1.spq(ptr, Module1.sps(ptr), newObj);
 		// Add appends at the old count, so the new entry's index is the count after insertion
 		// minus one. For example, with 3 entries it is inserted at 3 and 3 is returned.
@@ -1006,12 +971,12 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 	/// <param name="value">The <see cref="T:Seltevel.PlottingServices.DsdEntry"></see> object to be inserted.</param>
 	/// <exception cref="T:System.ArgumentOutOfRangeException">index is not a valid index in the entries collection.</exception>
 	unsafe public void Insert(int index, DsdEntry value) {
-		OpaqueRecord17* ptr = this.GetImpObj();
+		AcPlDSDEntries* ptr = this.GetImpObj();
 		// Insert accepts index == Count, which appends. Only negative indexes or indexes above
 		// Count throw.
 		if (index >= 0) {
-			int num = Module1.sps(ptr);
-			if (index <= num) {
+			int count = Module1.sps(ptr);
+			if (index <= count) {
 				Module1.spq(ptr, index, value.GetImpObj());
 				return;
 			}
@@ -1020,13 +985,13 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 	}
 	/// <summary>Removes all of the entries in the entries collection.</summary>
 	unsafe public void Clear() {
-		OpaqueRecord17* ptr = this.GetImpObj();
-		int num = Module1.sps(ptr);
-		// An empty collection is left alone, since num - 1 would be -1. Otherwise positions 0
-		// through num - 1 are passed as the inclusive range to remove. With 5 entries that is
+		AcPlDSDEntries* ptr = this.GetImpObj();
+		int count = Module1.sps(ptr);
+		// An empty collection is left alone, since count - 1 would be -1. Otherwise positions 0
+		// through count - 1 are passed as the inclusive range to remove. With 5 entries that is
 		// 0..4.
-		if (num != 0) {
-			Module1.spu(ptr, 0, num - 1);
+		if (count != 0) {
+			Module1.spu(ptr, 0, count - 1);
 		}
 	}
 	/// <summary>Gets an <see cref="T:System.Collections.IEnumerator"></see> interface that iterates through the entries in the collection.</summary>
@@ -1038,12 +1003,12 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 	/// <param name="index">The index of the item to be removed.</param>
 	/// <exception cref="T:System.ArgumentOutOfRangeException">index is not a valid index in the entries collection.</exception>
 	unsafe public void RemoveAt(int index) {
-		OpaqueRecord17* ptr = this.GetImpObj();
+		AcPlDSDEntries* ptr = this.GetImpObj();
 		// RemoveAt takes only an existing slot, 0 <= index < Count. Anything else throws
 		// ArgumentOutOfRangeException before the native call.
 		if (index >= 0) {
-			int num = Module1.sps(ptr);
-			if (index < num) {
+			int count = Module1.sps(ptr);
+			if (index < count) {
 				Module1.spt(ptr, index);
 				return;
 			}
@@ -1072,10 +1037,10 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 	}
 	unsafe public DsdEntry this[int index] {
 		get {
-			OpaqueRecord17* ptr = this.GetImpObj();
+			AcPlDSDEntries* ptr = this.GetImpObj();
 			if (index >= 0) {
-				int num = Module1.sps(ptr);
-				if (index < num) {
+				int count = Module1.sps(ptr);
+				if (index < count) {
 					// The returned wrapper does not own the native entry, because autoDelete is
 					// false. Removing or clearing the slot leaves it pointing at released storage.
 					return new DsdEntry(Module1.spr(ptr, index), false);
@@ -1084,10 +1049,10 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 			throw new ArgumentOutOfRangeException();
 		}
 		set {
-			OpaqueRecord17* ptr = this.GetImpObj();
+			AcPlDSDEntries* ptr = this.GetImpObj();
 			if (index >= 0) {
-				int num = Module1.sps(ptr);
-				if (index < num) {
+				int count = Module1.sps(ptr);
+				if (index < count) {
 					AcPlDSDEntry* obj = value.GetImpObj();
 					// The setter has the same range rule as the getter. An index equal to Count
 					// throws here instead of appending.
@@ -1102,10 +1067,9 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 			}
 		}
 	}
-	unsafe internal OpaqueRecord17* GetImpObj() {
+	unsafe internal AcPlDSDEntries* GetImpObj() {
 		IntPtr unmanagedObject = base.UnmanagedObject;
-		OpaqueRecord17* result = (OpaqueRecord17*)unmanagedObject.ToPointer();
-		return result;
+		return (AcPlDSDEntries*)unmanagedObject.ToPointer();
 	}
 	bool System.Collections.ICollection.IsSynchronized {
 		get {
@@ -1151,7 +1115,7 @@ public sealed class DsdEntryCollection : Teigha.Runtime.DisposableWrapper, Syste
 		this.ICollectionCopyTo(array, index);
 	}
 	unsafe protected override void DeleteUnmanagedObject() {
-		OpaqueRecord17* ptr = this.GetImpObj();
+		AcPlDSDEntries* ptr = this.GetImpObj();
 		// Native cleanup runs only for a non-null pointer. The entries are torn down first, then
 		// the 24-byte block is freed with the same size it was allocated with in
 		// GetDsdEntryCollection.
@@ -1180,14 +1144,10 @@ namespace Seltevel.PlottingServices {
 public sealed class PlotEngine : Teigha.Runtime.DisposableWrapper {
 	unsafe internal AcPlPlotEngine* GetImpObj() {
 		IntPtr unmanagedObject = base.UnmanagedObject;
-		AcPlPlotEngine* result = (AcPlPlotEngine*)unmanagedObject.ToPointer();
-		return result;
+		return (AcPlPlotEngine*)unmanagedObject.ToPointer();
 	}
 	public void Destroy() {
-		// this is never null inside an instance method, so this branch always disposes.
-		if (this != null) {
-			((System.IDisposable)this).Dispose();
-		}
+		this.Dispose();
 	}
 }
 }
@@ -1202,7 +1162,7 @@ internal class DsdEntryCollectionEnumerator : IEnumerator {
 	}
 	unsafe public virtual object Current {
 		get {
-			OpaqueRecord17* ptr = this.m_Col.GetImpObj();
+			AcPlDSDEntries* ptr = this.m_Col.GetImpObj();
 			int count = this.m_Col.Count;
 			int i = this.m_I;
 			// Before the first MoveNext m_I is -1, and after the last it equals Count. Both states
