@@ -36,7 +36,7 @@ namespace Seltevel.Windows
 			this.Clear();
 			foreach (ICloneable element in source.Items)
 				if (element is ICloneable)
-					this.Add((RibbonItem)(element as ICloneable).Clone());
+					this.Add((RibbonItem)element.Clone());
 		}
 		/// <summary>
 		/// Needs a parameterless constructor on the runtime type, since Activator creates the copy.

@@ -59,13 +59,11 @@ namespace Seltevel.Windows
 				case NotifyCollectionChangedAction.Add:
 					foreach (RibbonItem item in e.NewItems)
 						BaseImpl.ribliLs_AddItem(GetImpObj(), item.GetImpObj());
-					if (null != Items) { }
 					break;
 
 				case NotifyCollectionChangedAction.Remove:
 					foreach (RibbonItem item in e.OldItems)
 						BaseImpl.ribliLs_RemoveItem(GetImpObj(), item.GetImpObj());
-					if (null != Items) { }
 					break;
 
 				case NotifyCollectionChangedAction.Reset:
@@ -88,7 +86,7 @@ namespace Seltevel.Windows
 			}
 			set
 			{
-				BaseImpl.ribliLs_SetCurrent(GetImpObj(), (AcRibbonItem*)value.GetImpObj());
+				BaseImpl.ribliLs_SetCurrent(GetImpObj(), value.GetImpObj());
 			}
 		}
 		#endregion

@@ -39,13 +39,11 @@ namespace Seltevel.Windows
 				case NotifyCollectionChangedAction.Add:
 					foreach (RibbonItem item in e.NewItems)
 						BaseImpl.ribliLsBut_AddItem(GetImpObj(), item.GetImpObj());
-					if (null != Items) { }
 					break;
 
 				case NotifyCollectionChangedAction.Remove:
 					foreach (RibbonItem item in e.OldItems)
 						BaseImpl.ribliLsBut_RemoveItem(GetImpObj(), item.GetImpObj());
-					if (null != Items) { }
 					break;
 
 				case NotifyCollectionChangedAction.Reset:
@@ -68,7 +66,7 @@ namespace Seltevel.Windows
 			}
 			set
 			{
-				BaseImpl.ribliLsBut_SetCurrent(GetImpObj(), (AcRibbonItem*)value.GetImpObj());
+				BaseImpl.ribliLsBut_SetCurrent(GetImpObj(), value.GetImpObj());
 			}
 		}
 		#endregion

@@ -58,7 +58,7 @@ namespace Seltevel.Windows
 			this.Items.Clear();
 			foreach (ICloneable itemClone in source.Items)
 				if (itemClone is ICloneable)
-					this.Items.Add((RibbonItem)(itemClone as ICloneable).Clone());
+					this.Items.Add((RibbonItem)itemClone.Clone());
 		}
 
         #endregion
@@ -82,14 +82,12 @@ namespace Seltevel.Windows
 				case NotifyCollectionChangedAction.Add:
 					foreach (RibbonItem item in e.NewItems)
 						BaseImpl.ribsour_AddItem(GetImpObj(), item.GetImpObj());
-					if (null != Items) { }
 					break;
 
 				case NotifyCollectionChangedAction.Remove:
 					foreach (RibbonItem item in e.OldItems)
 						BaseImpl.ribsour_RemoveItem(GetImpObj(), item.GetImpObj());
 					   
-					if (null != Items) { }
 					break;
 
 				case NotifyCollectionChangedAction.Reset:

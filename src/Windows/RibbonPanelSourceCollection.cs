@@ -31,7 +31,7 @@ namespace Seltevel.Windows
 			this.Clear();
 			foreach (ICloneable element in source.Items)
 				if (element is ICloneable)
-					this.Add((RibbonPanelSource)(element as ICloneable).Clone());
+					this.Add((RibbonPanelSource)element.Clone());
 		}
 		#endregion
 

@@ -1,7 +1,7 @@
 namespace Seltevel.Windows
 {
     /// <summary>
-    /// A ribbon property named in a property-change event; no line names a member yet.
+    /// A ribbon property named in a property-change event; no line names a member.
     /// </summary>
     public enum RibbonProperty
     {

@@ -280,25 +280,23 @@ namespace Seltevel.Windows
                             AcRibbonPanel* pNativePanel = panel.GetImpObj();
                             TAcRibbonTabAddPanel(pObj, pNativePanel);
                         }
-                        RibbonPanelCollection panels = this.Panels;
                         return;
                     }
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
                     {
-                        foreach (RibbonPanel panel2 in e.OldItems)
+                        foreach (RibbonPanel panel in e.OldItems)
                         {
                             AcRibbonTab* pObj = this.GetImpObj();
-                            AcRibbonPanel* pNativePanel = panel2.GetImpObj();
+                            AcRibbonPanel* pNativePanel = panel.GetImpObj();
                             TAcRibbonTabRemovePanel(pObj, pNativePanel);
                         }
-                        RibbonPanelCollection panels2 = this.Panels;
                         return;
                     }
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
                     {
-                        foreach (RibbonPanel panel3 in ((RibbonNotifyCollectionChangedEventArgs)e).ResetItems)
+                        foreach (RibbonPanel panel in ((RibbonNotifyCollectionChangedEventArgs)e).ResetItems)
                         {
-                            TAcRibbonTabRemovePanel(this.GetImpObj(), panel3.GetImpObj());
+                            TAcRibbonTabRemovePanel(this.GetImpObj(), panel.GetImpObj());
                         }
                         return;
                     }
@@ -375,23 +373,23 @@ namespace Seltevel.Windows
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
-        protected void raise_PropertyChanged(object value0, System.ComponentModel.PropertyChangedEventArgs value1)
+        protected void raise_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             System.ComponentModel.PropertyChangedEventHandler handler = this.PropertyChanged;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
-        internal unsafe void NotifyPropertyChanged(AcRibbonUtils.RibbonPropertyHandle* A_0)
+        internal unsafe void NotifyPropertyChanged(AcRibbonUtils.RibbonPropertyHandle* e)
         {
             // Only title and name changes coming from native code are forwarded as managed
             // property notifications; other properties are ignored.
-            if (GetRibbonProperty(A_0) == AcRibbonUtils.RibbonProperty.ribbonTitle)
+            if (GetRibbonProperty(e) == AcRibbonUtils.RibbonProperty.ribbonTitle)
             {
                 this.NotifyPropertyChanged(TitlePropertyName);
             }
-            else if (GetRibbonProperty(A_0) == AcRibbonUtils.RibbonProperty.ribbonName)
+            else if (GetRibbonProperty(e) == AcRibbonUtils.RibbonProperty.ribbonName)
             {
                 this.NotifyPropertyChanged(NamePropertyName);
             }
@@ -403,9 +401,9 @@ namespace Seltevel.Windows
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected sealed override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected sealed override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

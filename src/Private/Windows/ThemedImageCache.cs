@@ -86,10 +86,9 @@ namespace Seltevel.Private.Windows
                 // next access.
                 if (this.m_source == null)
                 {
-                    Uri imageUri = this.m_uri;
-                    if (imageUri != null)
+                    if (this.m_uri != null)
                     {
-                        this.m_source = this.GetImageSource(imageUri);
+                        this.m_source = this.GetImageSource(this.m_uri);
                     }
                 }
                 return this.m_source;
@@ -108,7 +107,7 @@ namespace Seltevel.Private.Windows
                     if (value != null)
                     {
                         TypeConverter targetTypeConverter;
-                        object obj2;
+                        object uriSource;
                         try
                         {
                             TypeConverter converter = TypeDescriptor.GetConverter(m_source.GetType());
@@ -126,20 +125,18 @@ namespace Seltevel.Private.Windows
                         catch (IOException)
                         {
                         }
-                        Type memberType = m_source.GetType();
-                        string name = "UriSource";
-                        PropertyInfo property = memberType.GetProperty(name, typeof(Uri));
+                        PropertyInfo property = m_source.GetType().GetProperty("UriSource", typeof(Uri));
                         if (property != null)
                         {
-                            obj2 = property.GetValue(m_source);
-                            if (obj2 != null)
+                            uriSource = property.GetValue(m_source);
+                            if (uriSource != null)
                             {
                                 try
                                 {
                                     targetTypeConverter = TypeDescriptor.GetConverter(typeof(Uri));
-                                    if ((targetTypeConverter != null) && targetTypeConverter.CanConvertFrom(obj2.GetType()))
+                                    if ((targetTypeConverter != null) && targetTypeConverter.CanConvertFrom(uriSource.GetType()))
                                     {
-                                        m_uri = (Uri)targetTypeConverter.ConvertFrom(obj2);
+                                        m_uri = (Uri)targetTypeConverter.ConvertFrom(uriSource);
                                     }
                                 }
                                 catch (NotSupportedException)
@@ -186,27 +183,27 @@ namespace Seltevel.Private.Windows
                     // For example, with a preferred width of 32, a 24 px frame costs 8 and a 48 px
                     // frame costs 160, so the 24 px frame wins. A preferred size of 0 or less
                     // takes the first frame.
-                    int num5 = -1;
+                    int bestCost = -1;
                     for (int i = 0; i < bitmapFrames.Count; i++)
                     {
-                        BitmapFrame frame2 = bitmapFrames[i];
+                        BitmapFrame candidate = bitmapFrames[i];
                         if (this.m_preferredSize > 0)
                         {
-                            int num2 = this.m_preferredSize - frame2.PixelWidth;
-                            if (num2 != 0)
+                            int difference = this.m_preferredSize - candidate.PixelWidth;
+                            if (difference != 0)
                             {
-                                int num4 = (num2 < 0) ? (num2 * -10) : num2;
+                                int cost = (difference < 0) ? (difference * -10) : difference;
                                 // Ties keep the earlier frame. The first frame is always accepted
                                 // so that the comparison has a baseline.
-                                if ((num4 < num5) || (frame == null))
+                                if ((cost < bestCost) || (frame == null))
                                 {
-                                    frame = frame2;
-                                    num5 = num4;
+                                    frame = candidate;
+                                    bestCost = cost;
                                 }
                                 continue;
                             }
                         }
-                        frame = frame2;
+                        frame = candidate;
                         break;
                     }
                     return frame;
@@ -252,14 +249,14 @@ namespace Seltevel.Private.Windows
                 string localPath = this.m_uri.IsAbsoluteUri ? this.m_uri.LocalPath : this.m_uri.OriginalString;
                 if (localPath != null)
                 {
-                    string str3 = Path.GetExtension(localPath);
+                    string extension = Path.GetExtension(localPath);
                     // The suffix goes before the extension. For example, "C:\\img\\open.png" with
                     // suffix "dark" becomes "C:\\img\\open_dark.png". Without an extension the
                     // suffix is appended.
                     string path = string.Concat(localPath, "_", themeSuffix);
-                    if (!string.IsNullOrEmpty(str3))
+                    if (!string.IsNullOrEmpty(extension))
                     {
-                        int startIndex = localPath.LastIndexOf(str3);
+                        int startIndex = localPath.LastIndexOf(extension);
                         path = localPath.Insert(startIndex, "_" + themeSuffix);
                     }
                     // A null result means the caller falls back to the neutral image.
@@ -281,36 +278,36 @@ namespace Seltevel.Private.Windows
                 {
                     return null;
                 }
-                string str4 = this.m_uri.Segments[length - 3];
-                if (str4 == null)
+                string resourceSegment = this.m_uri.Segments[length - 3];
+                if (resourceSegment == null)
                 {
                     return null;
                 }
-                string str5 = this.m_uri.Segments[0];
+                string path = this.m_uri.Segments[0];
                 for (int i = 1; i < (length - 3); i++)
                 {
-                    str5 = str5 + this.m_uri.Segments[i];
+                    path = path + this.m_uri.Segments[i];
                 }
                 // Segments keep their trailing '/', which is stripped before the extension is
                 // located and restored in newValue.
-                string str7 = str4.Remove(str4.Length - 1);
-                string str8 = Path.GetExtension(str7);
-                if (!string.IsNullOrEmpty(str8))
+                string fileName = resourceSegment.Remove(resourceSegment.Length - 1);
+                string extension = Path.GetExtension(fileName);
+                if (!string.IsNullOrEmpty(extension))
                 {
-                    int index = str7.LastIndexOf(str8);
-                    str7 = str7.Insert(index, "_" + themeSuffix);
+                    int index = fileName.LastIndexOf(extension);
+                    fileName = fileName.Insert(index, "_" + themeSuffix);
                 }
                 else
                 {
-                    str7 = str7 + "_" + themeSuffix;
+                    fileName = fileName + "_" + themeSuffix;
                 }
-                string newValue = str7 + "/";
+                string newValue = fileName + "/";
                 string originalString = this.m_uri.ToString();
                 // The segment is matched together with the path before it, so that only the
                 // resource segment is replaced.
-                originalString = originalString.Replace(str5 + str4, str5 + newValue);
-                str5 = str5 + str7;
-                if (!File.Exists(str5))
+                originalString = originalString.Replace(path + resourceSegment, path + newValue);
+                path = path + fileName;
+                if (!File.Exists(path))
                 {
                     return null;
                 }

@@ -82,23 +82,23 @@ namespace Seltevel.Windows
 
         public event EventHandler Initialized;
 
-        protected void raise_Initialized(object value0, EventArgs value1)
+        protected void raise_Initialized(object sender, EventArgs e)
         {
             EventHandler handler = this.Initialized;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
 
         public virtual event PropertyChangedEventHandler PropertyChanged;
 
-        protected virtual void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             PropertyChangedEventHandler handler = this.PropertyChanged;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Seltevel.Windows
                     }
                     acRibbonItemSetButtonStyle(this.GetImpObj(), AcRibbonUtils.RibbonButtonStyle.ButtonStyleTextOnly);
                 }
-                this.NotifyPropertyChanged("ShowImage");
+                this.NotifyPropertyChanged(ShowImagePropertyName);
             }
         }
 
@@ -331,16 +331,16 @@ namespace Seltevel.Windows
                             return;
                     }
                 }
-                this.NotifyPropertyChanged("ShowText");
+                this.NotifyPropertyChanged(ShowTextPropertyName);
             }
         }
         #endregion
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // The native object is released only on explicit disposal, and base cleanup runs even
             // if the native finalizer throws. Finalizer-thread disposal skips the native call.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
