@@ -29,7 +29,7 @@ namespace Seltevel.Ifc
         // Destroy the contained value first; freeing the block alone would leave whatever it owns
         // behind.
         RenmeFenRx.DestroyVectorValue(impObj);
-        RenmeFenRx.Delete((void*)impObj, 8);
+        RenmeFenRx.Delete(impObj, 8);
       }
     }
 
@@ -57,8 +57,7 @@ namespace Seltevel.Ifc
     public  unsafe bool Remove(IfcIndexValue index)
     {
       var impObj = GetImpObj();
-      bool ret = RenmeFenRx.RemoveVectorValueItem(impObj, index);
-      return ret;
+      return RenmeFenRx.RemoveVectorValueItem(impObj, index);
     }
     public  unsafe void Clear()
     {
@@ -73,16 +72,14 @@ namespace Seltevel.Ifc
     {
       get {
         var impObj = GetImpObj();
-        IfcIndexValue ret = RenmeFenRx.GetVectorValueSize(impObj);
-        return ret;
+        return RenmeFenRx.GetVectorValueSize(impObj);
       }
     }
     public  unsafe bool IsNull
     {
       get {
         var impObj = GetImpObj();
-        bool ret = RenmeFenRx.IsVectorValueNull(impObj);
-        return ret;
+        return RenmeFenRx.IsVectorValueNull(impObj);
       }
     }
   };
@@ -104,7 +101,7 @@ namespace Seltevel.Ifc
       if(impObj != null)
       {
         RenmeFenRx.DestroySelectValue(impObj);
-        RenmeFenRx.Delete((void*)impObj, 8);
+        RenmeFenRx.Delete(impObj, 8);
       }
     }
 
@@ -125,8 +122,7 @@ namespace Seltevel.Ifc
     {
       get {
         var impObj = GetImpObj();
-        bool ret = RenmeFenRx.IsSelectValueNull(impObj);
-        return ret;
+        return RenmeFenRx.IsSelectValueNull(impObj);
       }
     }
     public  unsafe string Tag
@@ -135,8 +131,7 @@ namespace Seltevel.Ifc
         var impObj = GetImpObj();
         // Copies the native character buffer into a managed string, so the result stays valid
         // after this value is disposed.
-        string ret = new string(RenmeFenRx.GetSelectValueTag(impObj));
-        return ret;
+        return new string(RenmeFenRx.GetSelectValueTag(impObj));
       }
     }
   };
@@ -162,7 +157,7 @@ namespace Seltevel.Ifc
     {
       var impObj = GetImpObj();
       RenmeFenRx.DetachExportReactor((BimIfcExportReactor*)impObj);
-      RenmeFenRx.Delete((void*)impObj, 8);
+      RenmeFenRx.Delete(impObj, 8);
     }
     internal unsafe MgdBimIfcExportReactor* GetImpObj()
     {
@@ -175,14 +170,12 @@ namespace Seltevel.Ifc
       var impObj = GetImpObj();
       // The managed reactor pointer is passed as the base native reactor type expected by the
       // attach call.
-      bool ret = RenmeFenRx.AttachExportReactor((BimIfcExportReactor*)impObj);
-      return ret;
+      return RenmeFenRx.AttachExportReactor((BimIfcExportReactor*)impObj);
     }
     public  unsafe bool DetachReactor()
     {
       var impObj = GetImpObj();
-      bool ret = RenmeFenRx.DetachExportReactor((BimIfcExportReactor*)impObj);
-      return ret;
+      return RenmeFenRx.DetachExportReactor((BimIfcExportReactor*)impObj);
     }
     public virtual void OnBeginIfcModelSetup()
     {
@@ -221,7 +214,7 @@ namespace Seltevel.Ifc
     {
       var impObj = GetImpObj();
       RenmeFenRx.DetachImportReactor((BimIfcImportReactor*)impObj);
-      RenmeFenRx.Delete((void*)impObj, 8);
+      RenmeFenRx.Delete(impObj, 8);
     }
     internal unsafe MgdBimIfcImportReactor* GetImpObj()
     {
@@ -232,14 +225,12 @@ namespace Seltevel.Ifc
     public  unsafe bool AttachReactor()
     {
       var impObj = GetImpObj();
-      bool ret = RenmeFenRx.AttachImportReactor((BimIfcImportReactor*)impObj);
-      return ret;
+      return RenmeFenRx.AttachImportReactor((BimIfcImportReactor*)impObj);
     }
     public  unsafe bool DetachReactor()
     {
       var impObj = GetImpObj();
-      bool ret = RenmeFenRx.DetachImportReactor((BimIfcImportReactor*)impObj);
-      return ret;
+      return RenmeFenRx.DetachImportReactor((BimIfcImportReactor*)impObj);
     }
 
     /// <summary>
@@ -248,14 +239,12 @@ namespace Seltevel.Ifc
     /// </summary>
     public static unsafe bool IsFullySupported(IfcEntityDesc desc, IfcSchemaId schema)
     {
-      Ice.EIfcSchemaId schema2 =
+      Ice.EIfcSchemaId nativeSchema =
         schema == IfcSchemaId.IFC4 ? Ice.EIfcSchemaId.IfcSchemaId_Ifc4 :
       schema == IfcSchemaId.IFC2X3  ? Ice.EIfcSchemaId.IfcSchemaId_Ifc2x3 :
       Ice.EIfcSchemaId.IfcNoSchema;
 
-      bool ret = desc != null ? RenmeFenRx.IsFullySupported(desc.GetImpObj(), schema2) : false;
-
-      return ret;
+      return desc != null ? RenmeFenRx.IsFullySupported(desc.GetImpObj(), nativeSchema) : false;
     }
     private bool m_ifc2x3Enabled = false;
     public  bool Ifc2x3Enabled

@@ -16,12 +16,12 @@ namespace Seltevel.Ifc
     /// </summary>
     protected unsafe sealed override  void DeleteUnmanagedObject()
     {
-      global::Ice.IfcApi.Header*  native = (global::Ice.IfcApi.Header*)this.GetImpObj();
+      global::Ice.IfcApi.Header*  native = this.GetImpObj();
       if (native != null)
       {
         global::Ice.IfcApi.RenmeFenCLIIfcApi.Header_destruct(native);
         // The size given here has to match the 8-byte allocation used for these objects.
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*)native, 8ul);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(native, 8ul);
       }
     }
     /// <summary>
@@ -63,7 +63,7 @@ namespace Seltevel.Ifc
           if (result != null) {
             // The call returns the pointer to use, and it replaces the allocated one. The wrapper
             // takes whatever pointer comes back.
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_implementation_level((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_implementation_level(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -75,14 +75,12 @@ namespace Seltevel.Ifc
           // The block is freed here only when the read threw before callSuccess was set. On
           // success, ownership passes to the returned wrapper.
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
        // autoDelete is true, so the new IfcString owns the native string. Disposing it frees the
        // native string.
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
     }
 
@@ -98,7 +96,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_file_description((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_file_description(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -108,20 +106,16 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
      // A null value throws before the native write is reached. The argument stays owned by the
      // caller.
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_file_description(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_file_description(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -137,7 +131,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_name((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_name(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -147,18 +141,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_name(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_name(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -174,7 +164,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_file_schema((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_file_schema(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -184,18 +174,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_file_schema(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_file_schema(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -211,7 +197,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_time_stamp((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_time_stamp(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -221,18 +207,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_time_stamp(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_time_stamp(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -248,7 +230,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_author((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_author(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -258,18 +240,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_author(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_author(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -285,7 +263,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_organization((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_organization(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -295,18 +273,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_organization(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_organization(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -322,7 +296,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_preprocessor_version((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_preprocessor_version(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -332,18 +306,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_preprocessor_version(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_preprocessor_version(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -359,7 +329,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_originating_system((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_originating_system(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -369,18 +339,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_originating_system(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_originating_system(this.GetImpObj(), value.GetImpObj());
       }
     }
 
@@ -396,7 +362,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_authorization((global::Ice.IfcApi.Header*)this.GetImpObj(), (global::Ice.IfcApi.String*) result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.read_authorization(this.GetImpObj(), result);
             callSuccess = true;
           } else {
             result = null;
@@ -406,18 +372,14 @@ namespace Seltevel.Ifc
         finally
         {
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcString.CreateIfcString(__result0, true);
+       return IfcString.CreateIfcString(new global::System.IntPtr(result), true);
       }
       set
       {
-     global::Ice.IfcApi.Header*  __dotNetInstance = (global::Ice.IfcApi.Header*)this.GetImpObj();
-     global::Ice.IfcApi.String*  value1 = (global::Ice.IfcApi.String*)value.GetImpObj();
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_authorization(__dotNetInstance, value1);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.write_authorization(this.GetImpObj(), value.GetImpObj());
       }
     }
   }

@@ -14,11 +14,11 @@ namespace Seltevel.Ifc
     /// </summary>
     protected unsafe sealed override  void DeleteUnmanagedObject()
     {
-      global::Ice.IfcApi.Logical*  native = (global::Ice.IfcApi.Logical*)this.GetImpObj();
+      global::Ice.IfcApi.Logical*  native = this.GetImpObj();
       if (native != null)
       {
         global::Ice.IfcApi.RenmeFenCLIIfcApi.Logical_destruct(native);
-        global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*)native, 8ul);
+        global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(native, 8ul);
       }
     }
     private protected IfcLogical(System.IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
@@ -45,7 +45,7 @@ namespace Seltevel.Ifc
       [return: MarshalAs(UnmanagedType.U1)]
       get
       {
-        return (bool) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_isKnown((global::Ice.IfcApi.Logical*)this.GetImpObj());
+        return global::Ice.IfcApi.RenmeFenCLIIfcApi.read_isKnown(this.GetImpObj());
       }
     }
     
@@ -54,7 +54,7 @@ namespace Seltevel.Ifc
       [return: MarshalAs(UnmanagedType.U1)]
       get
       {
-        return (bool) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_isUnknown((global::Ice.IfcApi.Logical*)this.GetImpObj());
+        return global::Ice.IfcApi.RenmeFenCLIIfcApi.read_isUnknown(this.GetImpObj());
       }
     }
     
@@ -66,7 +66,7 @@ namespace Seltevel.Ifc
       [return: MarshalAs(UnmanagedType.U1)]
       get
       {
-        return (bool) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_value((global::Ice.IfcApi.Logical*)this.GetImpObj());
+        return global::Ice.IfcApi.RenmeFenCLIIfcApi.read_value(this.GetImpObj());
       }
     }
   }

@@ -47,14 +47,14 @@ namespace Seltevel.Ifc
     {
       get
       {
-        return (int) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_numEntities((global::Ice.IfcApi.Model*)this.GetImpObj());
+        return (int) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_numEntities(this.GetImpObj());
       }
     }
     public unsafe IfcSchemaId SchemaId
     {
       get
       {
-        return (IfcSchemaId) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_schemaId((global::Ice.IfcApi.Model*)this.GetImpObj());
+        return (IfcSchemaId) global::Ice.IfcApi.RenmeFenCLIIfcApi.read_schemaId(this.GetImpObj());
       }
     }
     /// <summary>
@@ -70,7 +70,7 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null) {
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.Model_getEntity((global::Ice.IfcApi.Model*)this.GetImpObj(), (global::Ice.IfcApi.Entity*) result, (ulong) index);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.Model_getEntity(this.GetImpObj(), result, (ulong) index);
             callSuccess = true;
           } else {
             result = null;
@@ -81,12 +81,10 @@ namespace Seltevel.Ifc
         {
           // The entity block is freed only if Model_getEntity threw.
           if (!callSuccess) {
-            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+            global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           }
         }
-       global::System.IntPtr __result0;
-       __result0 = new global::System.IntPtr(result);
-       return IfcEntity.CreateIfcEntity(__result0, true);
+       return IfcEntity.CreateIfcEntity(new global::System.IntPtr(result), true);
     }
   }
 }

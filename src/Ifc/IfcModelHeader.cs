@@ -25,11 +25,11 @@ namespace Seltevel.Ifc
         try
         {
           if (result != null)
-            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.Model_getHeader((global::Ice.IfcApi.Model*)this.GetImpObj(), result);
+            result = global::Ice.IfcApi.RenmeFenCLIIfcApi.Model_getHeader(this.GetImpObj(), result);
         }
         catch
         {
-          global::Ice.IfcApi.RenmeFenCLIIfcApi.delete((void*) result, 8ul);
+          global::Ice.IfcApi.RenmeFenCLIIfcApi.delete(result, 8ul);
           throw;
         }
         return IfcHeader.CreateIfcHeader(new System.IntPtr(result), true);
