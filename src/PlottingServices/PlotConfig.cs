@@ -119,7 +119,7 @@ namespace Seltevel.PlottingServices
    /// </summary>
    private void Dispose(bool disposing)
    {
-     if (disposing == true)
+     if (disposing)
      {
        ReleaseUnmanagedObject();
      }
